@@ -53,7 +53,9 @@ public static class Scenes
 
 	static void Level ()
 	{
-		new GameObject ("Main Camera").transform.position = new Vector3 (0, 40, -10);
+		var camera = new GameObject ("Main Camera");
+		camera.transform.position = new Vector3 (0, 40, -10);
+		camera.AddComponent<CameraScript> ();
 
 		var fail = new GameObject ("GameFail", null, false);
 		fail.AddComponent<AudioSource> ();
@@ -65,6 +67,7 @@ public static class Scenes
 		bus.tag = "Bus";
 		bus.transform.position = new Vector3 (0, 50, 0);
 		bus.AddComponent<Rigidbody> ();
+		bus.AddComponent<BusScript> ();
 		bus.AddComponent<FallenCarTest> ().gameOverDialog = fail;
 
 		var sky = new GameObject ("Sky").AddComponent<DayNightChange22> ();

@@ -79,13 +79,14 @@ public class GameCompleteScript : MonoBehaviour {
 			GameConstants.wasInGamePlay = true;
 			Time.timeScale = 1;
 
-			// At level 10 the level-selection load is requested, but execution continues and the
-			// loading scene load below is requested too.
+			// After level 10, Next goes back to level selection.
 			if (PlayerPrefs.GetInt ("Selected Level") < 10) {
 				PlayerPrefs.SetInt ("Selected Level", PlayerPrefs.GetInt ("Selected Level")+1);
 			} else {
 				Application.LoadLevel ("LevelSelectionScroll");
+				return;
 			}
+			LevelSelectionScript.GetLevelData ();
 
 			// Story and challenge levels all run in the one scene "Level 1"; which level is played
 			// comes from the saved "Selected Level".
@@ -331,6 +332,7 @@ public class GameCompleteScript : MonoBehaviour {
 				GameConstants.sceneToLoad = "MainMenu";
 				Application.LoadLevel ("Loading");
 			}
+			LevelSelectionScript.GetLevelData ();
 		}
 	}
 	

@@ -17,7 +17,7 @@ public class LevelSelectionScript : MonoBehaviour, IGSSInAppPurchases
 		public GameObject LevelsObject, allLevelsObject, allLevelsObject2, ChallengingLevels, endlessDialoug;
 		public static int Level_Number;
 
-		private string[] missionObjectives = {
+		private static string[] missionObjectives = {
 		"Pick up the Tourist and Drop him to the next stop",
 		"Pick up Tourists and Drop them to the check post",
 		"Pick up the tourist and drop them to the hill top",
@@ -32,12 +32,12 @@ public class LevelSelectionScript : MonoBehaviour, IGSSInAppPurchases
 		/// These arrays are indexed by selected level minus 1, so they must keep the same length
 		/// and order as missionObjectives; a level outside 1 to 10 throws.
 		/// </summary>
-		private int[] busStops = {1, 1, 2, 1, 1, 3, 1, 4, 2, 5};
-		private int[] passengers = {1, 2, 4, 3, 1, 6, 3, 7, 5, 11};
+		private static int[] busStops = {1, 1, 2, 1, 1, 3, 1, 4, 2, 5};
+		private static int[] passengers = {1, 2, 4, 3, 1, 6, 3, 7, 5, 11};
 		/// <summary>
 		/// Time limit per level as stored under "Level Time".
 		/// </summary>
-		private int[] time = {300, 300, 320, 320, 380, 305, 320, 320, 310, 280};
+		private static int[] time = {300, 300, 320, 320, 380, 305, 320, 320, 310, 280};
 		public static int temp = 0;
 
 		void Awake ()
@@ -86,6 +86,7 @@ public class LevelSelectionScript : MonoBehaviour, IGSSInAppPurchases
 
 		void Start ()
 		{
+				totalUnlockedLevels2 = PlayerPrefs.GetInt ("Levels Unlocked2", 1);
 				// After the unlock-all purchase, the saved unlock count is forced to 10 so the
 				// result screens stop raising it.
 				if (PlayerPrefs.GetInt ("UnlockAll", 0) == 1) {
@@ -156,8 +157,6 @@ public class LevelSelectionScript : MonoBehaviour, IGSSInAppPurchases
 				// Turn off the locks for unlocked levels
 				GameObject levels = GameObject.Find ("Levels2");
 				for (int i = 1; i < 10; i++) {
-						// totalUnlockedLevels2 is never assigned in this class, so it stays 0 and
-						// this loop unlocks nothing.
 						if (i < totalUnlockedLevels2) { 
 								Transform trans = levels.transform.GetChild (i);
 								print ("Level trans : " + trans);
@@ -241,18 +240,26 @@ public class LevelSelectionScript : MonoBehaviour, IGSSInAppPurchases
 	
 		public void LevelButtonClick (int levelNum)
 		{
-				if (temp == 1) {
+				if (temp == 1 || temp == 2) {
 						audio.Play ();
 
-						// Locked levels ignore the tap after the click sound plays; challenge mode
-						// (temp 2) ignores taps here entirely.
-						if (levelNum > totalUnlockedLevels) {
+						// Locked levels ignore the tap after the click sound plays.
+						if (levelNum > (temp == 1 ? totalUnlockedLevels : totalUnlockedLevels2)) {
 								return;
 						}
 
 						selectedLevel = levelNum;
 						Level_Number = levelNum;
 						PlayerPrefs.SetInt ("Selected Level", levelNum);
+						if (temp == 2) {
+								// A challenge level also raises its own "LevelN" flag, which the
+								// complete screen's Next reads.
+								selectedLevel2 = levelNum;
+								PlayerPrefs.SetInt ("Selected Level2", levelNum);
+								for (int i = 1; i <= 10; i++) {
+										PlayerPrefs.SetInt ("Level" + i, i == levelNum ? 1 : 0);
+								}
+						}
 						GetLevelData ();
 				
 						// The menu music object is removed before entering gameplay, so it does
@@ -263,11 +270,11 @@ public class LevelSelectionScript : MonoBehaviour, IGSSInAppPurchases
 				}
 		}
 
-		public void GetLevelData ()
+		public static void GetLevelData ()
 		{
 				// Reads back the value just saved, defaulting to 1, and copies that level's data
 				// into prefs for the gameplay scene.
-				selectedLevel = PlayerPrefs.GetInt ("Selected Level", 1);
+				int selectedLevel = PlayerPrefs.GetInt ("Selected Level", 1);
 				PlayerPrefs.SetInt ("Selected Level", selectedLevel);
 
 				PlayerPrefs.SetString ("Objective", missionObjectives [selectedLevel - 1]);

@@ -106,12 +106,31 @@ public class JobTests
 	}
 
 	[Fact]
-	public void ChallengeListOpens ()
+	public void ChallengeListUnlocksUpToTheSavedChallengeCount ()
 	{
+		Act ("pref Levels Unlocked2 3");
 		OpenList ("ChallengingLevelsClick", 1);
 		Assert.Equal (2, LevelSelectionScript.temp);
 		Assert.True (Active ("Challenge List"));
 		Assert.False (Active ("Endless Button"));
+		Assert.Equal (new[] { true, false, false, true }, Enumerable.Range (1, 4).Select (i => Active ("Levels2 Lock " + i)));
+	}
+
+	[Fact]
+	public void AChallengeCompletionUnlocksTheNextChallengeLevelToTap ()
+	{
+		Act ("pref Level5 1");
+		OpenList ("ChallengingLevelsClick", 1);
+		Act ("click LevelButtonClick 2");
+		Assert.Equal ("LevelSelectionScroll", Engine.SceneName);
+		Act ("click LevelButtonClick 1", "show GameComplete");
+		Assert.Equal (2, PlayerPrefs.GetInt ("Levels Unlocked2"));
+		OpenList ("ChallengingLevelsClick", 1);
+		Act ("click LevelButtonClick 2");
+		Assert.Equal ("Level 1", Engine.SceneName);
+		Assert.Equal (new[] { 2, 2 }, new[] { "Selected Level", "Selected Level2" }.Select (k => PlayerPrefs.GetInt (k)));
+		Assert.Equal (new[] { 0, 1, 0 }, new[] { "Level1", "Level2", "Level5" }.Select (k => PlayerPrefs.GetInt (k)));
+		Assert.Equal ("Pick up Tourists and Drop them to the check post", TextOf ("Objective"));
 	}
 
 	[Fact]
@@ -276,6 +295,7 @@ public class JobTests
 	{
 		OpenList ("AllLevels", 1);
 		Act ("click LevelButtonClick 1", "place Bus 20 0", "wait 4.9");
+		Assert.True (Get ("Main Camera").transform.position.y > 40);
 		Assert.False (Active ("GameFail"));
 		Act ("wait 0.2");
 		Assert.True (Active ("GameFail"));
@@ -300,7 +320,8 @@ public class JobTests
 	public void CompletingALevelUnlocksTheNextAwardsPointsAndPauses ()
 	{
 		Act ("pref XP 12000");
-		Complete (1);
+		OpenList ("AllLevels", 1);
+		Act ("click LevelButtonClick 1", "place Bus 50 8", "show GameComplete");
 		Assert.False (Active ("Item 1") || Active ("Item 2"));
 		Assert.True (Logged ("interstitial 2 requested"));
 		Assert.Equal (0, PlayerPrefs.GetInt ("GateExit"));
@@ -309,6 +330,8 @@ public class JobTests
 		Assert.Equal ("13,000", TextOf ("XP"));
 		Assert.Equal (0.000001f, Time.timeScale);
 		Assert.False (Active ("Rate Us Dialog"));
+		Assert.Equal (0, Get ("Bus").GetComponent<Rigidbody> ().velocity.magnitude);
+		Assert.False (Logged ("no receiver"));
 	}
 
 	[Fact]
@@ -334,6 +357,7 @@ public class JobTests
 		Act ("click NextButtonClick");
 		Assert.Equal (4, PlayerPrefs.GetInt ("Selected Level"));
 		Assert.Equal ("Level 1", Engine.SceneName);
+		Assert.Equal ("Pick tourist and drop them to the check point", TextOf ("Objective"));
 		Assert.Equal (1f, Time.timeScale);
 		Assert.False (Active ("GameComplete"));
 	}
@@ -349,6 +373,16 @@ public class JobTests
 		Assert.Equal (3, PlayerPrefs.GetInt ("Selected Level"));
 		Assert.Equal (new[] { 0, 0, 1 }, new[] { "Level1", "Level2", "Level3" }.Select (k => PlayerPrefs.GetInt (k)));
 		Assert.False (Active ("GameComplete"));
+		Assert.Equal ("Pick up the tourist and drop them to the hill top", TextOf ("Objective"));
+	}
+
+	[Fact]
+	public void NextAfterTheLastStoryLevelOpensLevelSelection ()
+	{
+		Complete (10);
+		Act ("click NextButtonClick");
+		Assert.Equal ("LevelSelectionScroll", Engine.SceneName);
+		Assert.Equal (10, PlayerPrefs.GetInt ("Selected Level"));
 	}
 
 	[Fact]
