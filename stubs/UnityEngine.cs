@@ -440,7 +440,7 @@ namespace UnityEngine
 		/// </summary>
 		public static bool Send (MonoBehaviour script, string methodName, params object[] args)
 		{
-			var method = script.GetType ().GetMethods (Methods).FirstOrDefault (m => m.Name == methodName && m.GetParameters ().Length == args.Length);
+			var method = Method (script, methodName, args.Length);
 			if (method != null)
 				Call (script, method, args);
 			return method != null;
@@ -448,8 +448,13 @@ namespace UnityEngine
 
 		internal static object Call (MonoBehaviour script, string methodName)
 		{
-			var method = script.GetType ().GetMethod (methodName, Methods, Type.EmptyTypes);
+			var method = Method (script, methodName, 0);
 			return method == null ? null : Call (script, method, new object[0]);
+		}
+
+		static MethodInfo Method (MonoBehaviour script, string methodName, int argCount)
+		{
+			return script.GetType ().GetMethods (Methods).FirstOrDefault (m => m.Name == methodName && m.GetParameters ().Length == argCount);
 		}
 
 		/// <summary>

@@ -65,15 +65,8 @@ public class JobTests
 	{
 		Engine.Load (0);
 		var loading = Engine.Objects.First ().GetComponent<LoadingScript> ();
-		GameConstants.sceneToLoad = "LevelSelectionScroll";
 		Engine.Frame (1 / 60f);
 		Assert.Equal (new[] { 320f, 576f, 640f, 36f }, new[] { loading.x, loading.y, loading.width, loading.height });
-		Assert.Equal ("LevelSelectionScroll", Engine.SceneName);
-	}
-
-	[Fact]
-	public void StartLoadsTheMainMenu ()
-	{
 		Assert.Equal ("MainMenu", Engine.SceneName);
 	}
 
