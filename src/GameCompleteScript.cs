@@ -332,6 +332,9 @@ public class GameCompleteScript : MonoBehaviour {
 				GameConstants.sceneToLoad = "MainMenu";
 				Application.LoadLevel ("Loading");
 			}
+			else {
+				return;
+			}
 			LevelSelectionScript.GetLevelData ();
 		}
 	}

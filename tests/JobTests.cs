@@ -362,6 +362,7 @@ public class JobTests
 		Act ("pref Selected Level 2", "load Level 1", "show GameComplete", "click NextButtonClick");
 		Assert.Equal ("Level 1", Engine.SceneName);
 		Assert.True (Active ("GameComplete"));
+		Assert.Equal ("", PlayerPrefs.GetString ("Objective"));
 		Act ("pref Level2 1", "click NextButtonClick");
 		Assert.Equal (3, PlayerPrefs.GetInt ("Selected Level"));
 		Assert.Equal (new[] { 0, 0, 1 }, new[] { "Level1", "Level2", "Level3" }.Select (k => PlayerPrefs.GetInt (k)));
