@@ -71,7 +71,7 @@ public class GameCompleteScript : MonoBehaviour {
 	/// <summary>
 	/// Story mode (temp 1) steps "Selected Level" forward by one and reloads through the loading
 	/// scene. Challenge mode (temp 2) finds the one "LevelN" flag set to 1, clears the flags below
-	/// it, sets flag N+1 and the matching selected level; with no flag set it does nothing.
+	/// it, sets flag N+1 and the matching selected levels; with no flag set it does nothing.
 	/// </summary>
 	public void NextButtonClick () {
 		if (LevelSelectionScript.temp == 1) {
@@ -335,6 +335,7 @@ public class GameCompleteScript : MonoBehaviour {
 			else {
 				return;
 			}
+			PlayerPrefs.SetInt ("Selected Level2", PlayerPrefs.GetInt ("Selected Level"));
 			LevelSelectionScript.GetLevelData ();
 		}
 	}

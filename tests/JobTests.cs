@@ -364,7 +364,7 @@ public class JobTests
 		Assert.True (Active ("GameComplete"));
 		Assert.Equal ("", PlayerPrefs.GetString ("Objective"));
 		Act ("pref Level2 1", "click NextButtonClick");
-		Assert.Equal (3, PlayerPrefs.GetInt ("Selected Level"));
+		Assert.Equal (new[] { 3, 3 }, new[] { "Selected Level", "Selected Level2" }.Select (k => PlayerPrefs.GetInt (k)));
 		Assert.Equal (new[] { 0, 0, 1 }, new[] { "Level1", "Level2", "Level3" }.Select (k => PlayerPrefs.GetInt (k)));
 		Assert.False (Active ("GameComplete"));
 		Assert.Equal ("Pick up the tourist and drop them to the hill top", TextOf ("Objective"));
