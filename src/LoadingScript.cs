@@ -45,7 +45,7 @@ public class LoadingScript : MonoBehaviour {
 		float time=1.00f;
 		Transform child = transform.GetChild(blockNum);
 		
-		System.Collections.Hashtable ht = new System.Collections.Hashtable(); 
+		Hashtable ht = new Hashtable(); 
 		ht.Add("x", 1.4); 
 		ht.Add("y", 1.4); 
 		ht.Add("time", time); 
