@@ -32,8 +32,7 @@ public class FallenCarTest : MonoBehaviour
 		// Below 30 units of height counts as fallen; the camera is found by name every frame and
 		// must be named "Main Camera".
 		if(transform.position.y < 30.0f) {
-            GameObject o = GameObject.Find ("Main Camera");
-            o.SendMessage("IncrementHeight");
+            GameObject.Find ("Main Camera").SendMessage("IncrementHeight");
 
 
         // If the car is still
