@@ -6,12 +6,12 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of the game's scripts, through the example's scenes and actions, then the rules
-/// and branches the jobs rest on. Each test starts from a reset engine and fresh statics.
+/// The game's scripts played through the example's scenes and actions, then the rules
+/// and branches they rest on. Each test starts from a reset engine and fresh statics.
 /// </summary>
-public class JobTests
+public class GameTests
 {
-	public JobTests ()
+	public GameTests ()
 	{
 		Engine.Reset ();
 		GameConstants.sceneToLoad = "MainMenu";
